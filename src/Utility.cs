@@ -28,6 +28,7 @@ namespace Lorvator.Collaboration
             transformMatrix.Rotate(-annotationImage.angle, System.Drawing.Drawing2D.MatrixOrder.Append);
             transformMatrix.Translate(canvasWidth / 2.0f, canvasHeight / 2.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
             drawingSurface.Transform = transformMatrix;
+            transformMatrix.Dispose();
             drawingSurface.DrawImage(image, 0, 0);
             drawingSurface.Dispose();
             return result;
@@ -51,6 +52,7 @@ namespace Lorvator.Collaboration
                 new System.Drawing.PointF(0, (float)(annotationImage.height))            
             };
             transformMatrix.TransformPoints(points);
+            transformMatrix.Dispose();
 
             // Seeded with the opposite extremes so the first corner sets both bounds.
             float maxZ = float.MinValue;
