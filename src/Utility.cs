@@ -55,31 +55,31 @@ namespace Lorvator.Collaboration
             transformMatrix.Dispose();
 
             // Seeded with the opposite extremes so the first corner sets both bounds.
-            float maxZ = float.MinValue;
-            float minZ = float.MaxValue;
-            float maxW = float.MinValue;
-            float minW = float.MaxValue;
+            float maxX = float.MinValue;
+            float minX = float.MaxValue;
+            float maxY = float.MinValue;
+            float minY = float.MaxValue;
 
             foreach (PointF point in points)
             {
-                if (point.X > maxZ)
+                if (point.X > maxX)
                 {
-                    maxZ = point.X;
+                    maxX = point.X;
                 }
-                if (point.X < minZ)
+                if (point.X < minX)
                 {
-                    minZ = point.X;
+                    minX = point.X;
                 }
-                if (point.Y > maxW)
+                if (point.Y > maxY)
                 {
-                    maxW = point.Y;
+                    maxY = point.Y;
                 }
-                if (point.Y < minW)
+                if (point.Y < minY)
                 {
-                    minW = point.Y;
+                    minY = point.Y;
                 }
             }
-            float width = maxZ - minZ;
+            float width = maxX - minX;
             // Rotated width of the unscaled box over the image's pixel width gives pixels per
             // unit. For example, a 100x50 box at 90 degrees spans 50 wide, so a 200-pixel-wide
             // image gives a ratio of 4.
