@@ -42,7 +42,7 @@ namespace Lorvator.Collaboration
             transformMatrix.Translate(-(float)(annotationImage.width) / 2.0f, -(float)(annotationImage.height) / 2.0f);
             // Rotating about the box centre and taking the four corners gives the axis-aligned
             // bounds of the rotated annotation.
-            transformMatrix.Rotate((float)(annotationImage.angle), System.Drawing.Drawing2D.MatrixOrder.Append);
+            transformMatrix.Rotate(annotationImage.angle, System.Drawing.Drawing2D.MatrixOrder.Append);
             transformMatrix.Translate((float)(annotationImage.width) / 2.0f, (float)(annotationImage.height) / 2.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
             PointF[] points = 
             { 
@@ -83,8 +83,7 @@ namespace Lorvator.Collaboration
             // Rotated width of the unscaled box over the image's pixel width gives pixels per
             // unit. For example, a 100x50 box at 90 degrees spans 50 wide, so a 200-pixel-wide
             // image gives a ratio of 4.
-            double ratio = image.Width / width;
-            return ratio;
+            return image.Width / width;
         }
     }
 }
