@@ -80,8 +80,8 @@ namespace Lorvator.Collaboration
                 }
             }
             float width = maxX - minX;
-            // Rotated width of the unscaled box over the image's pixel width gives pixels per
-            // unit. For example, a 100x50 box at 90 degrees spans 50 wide, so a 200-pixel-wide
+            // The image's pixel width over the rotated width of the unscaled box gives pixels
+            // per unit. For example, a 100x50 box at 90 degrees spans 50 wide, so a 200-pixel-wide
             // image gives a ratio of 4.
             return image.Width / width;
         }
